@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using GoogleMobileAds.Api;
 using AudienceNetwork;
+using InterstitialAd = GoogleMobileAds.Api.InterstitialAd;
 
 public class RequestElnonorAdsFull : MonoBehaviour {
 

@@ -28,6 +28,7 @@ public class Test : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
+        mBall = GameObject.Find("Ball");
     }
 
     /// <summary>
