@@ -126,7 +126,7 @@ public class AlertHandlerPlugin {
 
 	public string getInstallerAppName()
 	{
-		return Application.installerName ?? string.Empty;
+		return Application.installerName;
 	}
 
 	public void showMsg(string aMsg)

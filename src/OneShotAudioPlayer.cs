@@ -9,7 +9,7 @@ public class OneShotAudioPlayer : MonoBehaviour {
 
 	public void PlayOneShot(int aIndex)
 	{
-		if (!EntryExitDialogHandler.mIsSoundEnable || mAudioClips == null || aIndex < 0 || aIndex >= mAudioClips.Length) {
+		if (!EntryExitDialogHandler.mIsSoundEnable) {
 			return;
 		}
 		GetComponent<AudioSource>().PlayOneShot(mAudioClips[aIndex]);

@@ -8,7 +8,7 @@ using System.Collections;
 public class ScoreModuleHandler : MonoBehaviour {
 
 	const int BUTTON_CLOSE = 1;
-	const string SCORES_URL = "http://www.app-backend.example/app_content_v2/scores/get_scores.php?g=";
+	public const string SCORES_URL = "http://www.app-backend.example/app_content_v2/scores/get_scores.php?g=";
 	public static GameObject mDialogLeaderBoard = null;
 
 	void Awake()

@@ -14,7 +14,6 @@ public class SubmitScoreHandler : MonoBehaviour {
 	public static string mGameCode = string.Empty;
 	public static GameObject mSumbitScoreObject = null;
 	int mScore = 0;
-	bool mIsSending = false;
 
 	void Awake()
 	{
@@ -39,7 +38,7 @@ public class SubmitScoreHandler : MonoBehaviour {
 			string lName = transform.Find("NameInputField").GetComponent<InputField>().text.Trim();
 			if (lName.Length == 0) {
 				AlertHandlerPlugin.GetInstance().showMsg("Please enter your name");
-			} else if (!mIsSending) {
+			} else {
 				StartCoroutine(SubmitScore(lName));
 			}
 			break;
@@ -51,11 +50,9 @@ public class SubmitScoreHandler : MonoBehaviour {
 
 	IEnumerator SubmitScore(string aName)
 	{
-		mIsSending = true;
 		WWW lWww = new WWW(SUBMIT_URL + "?g=" + WWW.EscapeURL(mGameCode) + "&n=" + WWW.EscapeURL(aName)
 			+ "&c=" + WWW.EscapeURL(RegionInfo.CurrentRegion.EnglishName) + "&s=" + mScore);
 		yield return lWww;
-		mIsSending = false;
 		Debug.Log(string.IsNullOrEmpty(lWww.error) ? lWww.text : lWww.error);
 		mSumbitScoreObject.SetActive(false);
 	}

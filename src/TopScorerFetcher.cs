@@ -6,7 +6,6 @@ using System.Collections;
 /// </summary>
 public class TopScorerFetcher : MonoBehaviour {
 
-	const string SCORES_URL = "http://www.app-backend.example/app_content_v2/scores/get_scores.php?g=";
 	public static string mGlobaltopScorerName = "-";
 	public static string mGlobaltopScore = "-";
 	public static string mGlobaltopCountryName = "-";
@@ -18,7 +17,7 @@ public class TopScorerFetcher : MonoBehaviour {
 
 	IEnumerator FetchTopScore()
 	{
-		WWW lWww = new WWW(SCORES_URL + WWW.EscapeURL(SubmitScoreHandler.mGameCode));
+		WWW lWww = new WWW(ScoreModuleHandler.SCORES_URL + WWW.EscapeURL(SubmitScoreHandler.mGameCode));
 		yield return lWww;
 		if (!string.IsNullOrEmpty(lWww.error)) {
 			Debug.Log(lWww.error);

@@ -36,7 +36,6 @@ namespace UnityEngine
 		static bool Alive(Object aObj) { return !(aObj is null) && !aObj.mDestroyed; }
 		public static bool operator ==(Object aA, Object aB) { return Alive(aA) || Alive(aB) ? ReferenceEquals(aA, aB) : true; }
 		public static bool operator !=(Object aA, Object aB) { return !(aA == aB); }
-		public static implicit operator bool(Object aObj) { return Alive(aObj); }
 		public override bool Equals(object aOther) { return aOther is Object lO ? this == lO : base.Equals(aOther); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -130,7 +129,6 @@ namespace UnityEngine
 		internal List<Transform> mChildren = new List<Transform>();
 		public Vector3 localPosition;
 
-		public Transform parent { get { return mParent; } set { SetParent(value); } }
 		public int childCount { get { return mChildren.Count; } }
 		public Transform GetChild(int aIndex) { return mChildren[aIndex]; }
 		public Transform Find(string aName) { return mChildren.FirstOrDefault(c => c.name == aName); }
@@ -182,27 +180,23 @@ namespace UnityEngine
 		internal MonoBehaviour mOwner;
 		internal IEnumerator mRoutine;
 		internal float mResumeAt;
-		internal Coroutine mWaitFor;
 		internal bool mDone;
 		internal int mSteppedFrame = -1;
 
-		/// <summary>Runs to the next yield and records what it waits for.</summary>
+		/// <summary>Runs to the next yield; a WaitForSeconds sets when it resumes, anything else (null, a
+		/// finished WWW) the next frame.</summary>
 		internal void Step()
 		{
 			mSteppedFrame = Engine.FrameCount;
-			mWaitFor = null;
 			try
 			{
 				if (!mRoutine.MoveNext()) { mDone = true; return; }
 			}
 			catch (Exception e) { Engine.LogException(e); mDone = true; return; }
-			object lCurrent = mRoutine.Current;
-			mResumeAt = lCurrent is WaitForSeconds lW ? Engine.Time + lW.mSeconds : 0;
-			if (lCurrent is IEnumerator lNested) mWaitFor = mOwner.StartCoroutine(lNested);
-			else mWaitFor = lCurrent as Coroutine;
+			mResumeAt = mRoutine.Current is WaitForSeconds lW ? Engine.Time + lW.mSeconds : 0;
 		}
 
-		internal bool Ready { get { return mSteppedFrame != Engine.FrameCount && Engine.Time >= mResumeAt - 1e-4f && (mWaitFor == null || mWaitFor.mDone); } }
+		internal bool Ready { get { return mSteppedFrame != Engine.FrameCount && Engine.Time >= mResumeAt - 1e-4f; } }
 	}
 
 	public class MonoBehaviour : Behaviour

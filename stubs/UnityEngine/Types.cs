@@ -262,7 +262,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public string text { get { return Encoding.UTF8.GetString(mBytes); } }
-		public bool isDone { get { return true; } }
 		public Texture2D texture { get { return Texture2D.FromPng(mBytes, url) ?? new Texture2D(8, 8) { name = url }; } }
 
 		public WWW(string aUrl)
@@ -302,7 +301,6 @@ namespace UnityEngine
 
 		public void Call(string aMethod, params object[] aArgs) { Invoke<object>(aMethod, aArgs); }
 		public T Call<T>(string aMethod, params object[] aArgs) { return Invoke<T>(aMethod, aArgs); }
-		public void CallStatic(string aMethod, params object[] aArgs) { Invoke<object>(aMethod, aArgs); }
 		public T CallStatic<T>(string aMethod, params object[] aArgs) { return Invoke<T>(aMethod, aArgs); }
 		public T GetStatic<T>(string aField) { return Invoke<T>(aField, null); }
 
