@@ -16,9 +16,7 @@ namespace UnityHost
 		public string AdsStatus = null;
 		public bool NoAnswer = false;
 		public List<string> Confirmations = new List<string>();
-		public List<string[]> Promotions = new List<string[]> {
-			new[] { "com.example.puzzle", "com.example.puzzle.png" },
-			new[] { "com.example.racing", "com.example.racing.png" } };
+		public List<string> Promotions = new List<string> { "com.example.puzzle", "com.example.racing" };
 		public List<string[]> Scores = new List<string[]>();
 		TcpListener mListener;
 		volatile bool mRunning;
@@ -95,12 +93,12 @@ namespace UnityHost
 				lText = "1";
 			} else if (aPath == lPromo + "get_promotions.php") {
 				string lP = Q("p");
-				lock (Promotions) lText = string.Join("\n", Promotions.Where(aR => aR[0] != lP)
-					.Select(aR => aR[0] + "#http://www.app-backend.example" + lPromo + "images/" + aR[0] + ".png"));
+				lock (Promotions) lText = string.Join("\n", Promotions.Where(aR => aR != lP)
+					.Select(aR => aR + "#http://www.app-backend.example" + lPromo + "images/" + aR + ".png"));
 			} else if (aPath.StartsWith(lPromo + "images/")) {
 				string lName = aPath.Substring((lPromo + "images/").Length);
 				bool lKnown;
-				lock (Promotions) lKnown = Promotions.Any(aR => aR[0] + ".png" == lName || aR[1] == lName);
+				lock (Promotions) lKnown = Promotions.Any(aR => aR + ".png" == lName);
 				if (!lKnown) return null;
 				aType = "image/png";
 				return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "promo.png"));
