@@ -52,6 +52,14 @@ namespace UnityHost
 			return lObj;
 		}
 
+		/// <summary>"Button_1"…"Button_4" (left, up, right, down): colliders below the grid that the
+		/// scripts find with Physics2D.OverlapPoint at the mouse position.</summary>
+		static void ArrowButtons(GameObject aCanvas)
+		{
+			Vector2[] lArrows = { new Vector2(-100, -300), new Vector2(0, -250), new Vector2(100, -300), new Vector2(0, -350) };
+			for (int i = 0; i < 4; i++) Make("Button_" + (i + 1), aCanvas, lArrows[i], typeof(Image), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(80, 40);
+		}
+
 		/// <summary>Sets a serialized field, as Unity's inspector does before the first frame.</summary>
 		public static void Inspect(Component aComponent, string aField, object aValue)
 		{
@@ -125,8 +133,7 @@ namespace UnityHost
 			GameObject lCanvas = Make("GameCanvas", null, CENTRE);
 			MazeGamePlayHandler lGame = Make("MazeGamePlayHandler", null, Vector2.zero, typeof(MazeGamePlayHandler)).GetComponent<MazeGamePlayHandler>();
 			Make("Player", lCanvas, Vector2.zero, typeof(Image), typeof(CircleCollider2D), typeof(PlayerTriggerHandler));
-			Vector2[] lArrows = { new Vector2(-100, -300), new Vector2(0, -250), new Vector2(100, -300), new Vector2(0, -350) };
-			for (int i = 0; i < 4; i++) Make("Button_" + (i + 1), lCanvas, lArrows[i], typeof(Image), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(80, 40);
+			ArrowButtons(lCanvas);
 			Make("LevelText", lCanvas, new Vector2(-150, 370), typeof(Text));
 			Make("ScoreText", lCanvas, new Vector2(150, 370), typeof(Text));
 			Button("PauseButton", lCanvas, new Vector2(200, 330), () => lGame.ButtonClicked(3));
@@ -170,8 +177,7 @@ namespace UnityHost
 			Test lTest = Make("Test", null, Vector2.zero, typeof(Test)).GetComponent<Test>();
 			Make("LevelText", lCanvas, new Vector2(0, 370), typeof(Text));
 			Make("Ball", lCanvas, new Vector2(0, -200), typeof(Image));
-			Vector2[] lArrows = { new Vector2(-100, -300), new Vector2(0, -250), new Vector2(100, -300), new Vector2(0, -350) };
-			for (int i = 0; i < 4; i++) Make("Button_" + (i + 1), lCanvas, lArrows[i], typeof(Image), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(80, 40);
+			ArrowButtons(lCanvas);
 			string[] lButtons = { "PrintButton", "UndoButton", "NextButton", "PreviousButton", "ReloadButton" };
 			for (int i = 0; i < lButtons.Length; i++)
 			{
