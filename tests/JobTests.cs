@@ -36,8 +36,7 @@ public class JobTests
 		lGame.Do("wait 1");
 		Assert.Contains("shown at Top (Banner)", lGame.Call(() => Game.Ads.ShowBannerAds(true)));
 		Assert.Contains("hidden", lGame.Call(() => Game.Ads.HideBannerAd()));
-		string lOut = lGame.Call(() => { Game.Ads.ShowLargeBannerAds(false); Game.Ads.ShowLargeBannerAds(false); });
-		Assert.Contains("shown at Bottom (SmartBanner)", lOut);
+		Assert.Contains("shown at Bottom (SmartBanner)", lGame.Call(() => Game.Ads.ShowLargeBannerAds(false)));
 		Assert.Contains("hidden", lGame.Call(() => Game.Ads.HideLargeBannerAd()));
 	}
 

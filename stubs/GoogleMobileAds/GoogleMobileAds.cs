@@ -92,6 +92,7 @@ namespace GoogleMobileAds.Api
 		private readonly AdSize mSize;
 		private readonly AdPosition mPosition;
 		private bool mIsLoaded;
+		private bool mIsHidden;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -109,15 +110,19 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest aRequest)
 		{
 			AdUnit.Load(this, "banner", mAdUnitId, ref mIsLoaded, OnAdLoaded, OnAdFailedToLoad);
+			// As the plug-in's, a loaded banner shows by itself unless it was hidden.
+			if (mIsLoaded && !mIsHidden) Show();
 		}
 
 		public void Show()
 		{
+			mIsHidden = false;
 			UnityEngine.Debug.Log("AdMob banner " + mAdUnitId + (mIsLoaded ? " shown at " + mPosition + " (" + mSize + ")" : " not loaded, nothing shown"));
 		}
 
 		public void Hide()
 		{
+			mIsHidden = true;
 			UnityEngine.Debug.Log("AdMob banner " + mAdUnitId + " hidden");
 		}
 	}
