@@ -133,10 +133,17 @@ public class JobTests
 	public void Job10_SelectionPlaysTheModesCurrentLevelAndGoesBack()
 	{
 		Game lGame = new Game();
-		lGame.Do("wait 1", "tap PlayButton", "tap MediumButton", "wait 2");
-		Assert.True(Game.Active("Grid_12"));
-		Assert.Equal("01", Game.Text("LevelText"));
-		lGame.Do("load Maze_Selection_Scene", "tap BackButton");
+		lGame.Do("wait 1", "tap PlayButton");
+		string[] lModes = { "MediumButton", "HardButton" }, lGrids = { "Grid_12", "Grid_16" };
+		for (int i = 0; i < lModes.Length; i++)
+		{
+			Assert.DoesNotContain("COMPLETE", lGame.Do("tap " + lModes[i], "wait 2"));
+			Assert.True(Game.Active(lGrids[i]));
+			Assert.Equal("01", Game.Text("LevelText"));
+			Assert.Contains("COMPLETE", lGame.Do("hold Button_3 10", "wait 3"));
+			lGame.Do("load Maze_Selection_Scene");
+		}
+		lGame.Do("tap BackButton");
 		Assert.Equal("Main_Menu_Scene", Engine.ActiveScene);
 	}
 

@@ -187,7 +187,8 @@ namespace UnityHost
 		}
 
 		/// <summary>Cells C_1… row by row, each with walls cell + 1 (left), 2 (top), 3 (right) and
-		/// 4 (bottom); the goal sits in the cell right of the player's start, in the bottom row.</summary>
+		/// 4 (bottom); the goal sits in the bottom row, in the cell right of the player's start on the
+		/// 8 grid and two cells right on the 12 and 16 grids, so that the player starts clear of it.</summary>
 		static GameObject Grid(int aSize)
 		{
 			float lCell = aSize == 8 ? 50 : aSize == 12 ? 30 : 22;
@@ -198,7 +199,7 @@ namespace UnityHost
 				GameObject lC = Make("C_" + (i + 1), lGrid, new Vector2(lCell * (i % aSize + 0.5f - aSize / 2f), lCell * (aSize / 2f - i / aSize - 0.5f)));
 				for (int w = 0; w < 4; w++) Make((i + 1) + "" + (w + 1), lC, lWalls[w], typeof(Image), typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = w % 2 == 0 ? new Vector2(4, lCell) : new Vector2(lCell, 4);
 			}
-			int lGoal = aSize == 8 ? 61 : aSize == 12 ? 138 : 248;
+			int lGoal = aSize == 8 ? 61 : aSize == 12 ? 139 : 249;
 			Make("Goal", lGrid.transform.GetChild(lGoal - 1).gameObject, Vector2.zero, typeof(Image), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().radius = 10;
 			return lGrid;
 		}
