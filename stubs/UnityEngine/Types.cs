@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -74,6 +75,17 @@ namespace UnityEngine
 		public static void SetInt(string aKey, int aValue) { sValues[aKey] = aValue; }
 		public static string GetString(string aKey, string aDefault = "") { return sValues.TryGetValue(aKey, out object lV) && lV is string lS ? lS : aDefault; }
 		public static void SetString(string aKey, string aValue) { sValues[aKey] = aValue; }
+
+		/// <summary>The host's, at its start: the prefs that the last run kept in the file, as the device keeps them.</summary>
+		public static void Load(string aPath)
+		{
+			if (!File.Exists(aPath)) return;
+			foreach (var lPref in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(aPath)))
+				sValues[lPref.Key] = lPref.Value.ValueKind == JsonValueKind.Number ? lPref.Value.GetInt32() : lPref.Value.GetString();
+		}
+
+		/// <summary>The host's, when the run ends: writes the prefs, as Unity saves them when the game quits.</summary>
+		public static void Save(string aPath) { File.WriteAllText(aPath, JsonSerializer.Serialize(sValues)); }
 	}
 
 	/// <summary>Key and mouse state set by the host for the coming frame; Down and Up hold for the

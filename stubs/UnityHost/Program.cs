@@ -1,6 +1,8 @@
 // Stand-in for the Unity player on the device: starts the studio's server stand-in on loopback,
-// loads Start_Scene and plays the frames that typed commands (standard input, one a line) ask for.
+// loads Start_Scene and plays the frames that typed commands (standard input, one a line) ask for;
+// keeps the PlayerPrefs in PlayerPrefs.json beside the program from one run to the next.
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -28,6 +30,8 @@ namespace UnityHost
 
 		public static void Main()
 		{
+			string lPrefs = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
+			PlayerPrefs.Load(lPrefs);
 			Boot();
 			string lLine;
 			while (!Engine.QuitRequested && (lLine = Console.ReadLine()) != null)
@@ -35,6 +39,7 @@ namespace UnityHost
 				if (lLine.Trim().Length > 0) Do(lLine);
 			}
 			mServer.Stop();
+			PlayerPrefs.Save(lPrefs);
 		}
 
 		static GameObject Active(string aName)
