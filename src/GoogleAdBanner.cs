@@ -32,10 +32,8 @@ public class GoogleAdBanner {
 			try{
 				if(!isShowing)
 				{
-					// Set even when no view exists. Later calls then do nothing until Hide runs
-					// with a view present.
-					isShowing = true;
 					if(bannerView != null){
+						isShowing = true;
 						mIsBannerVisible =true;
                         bannerView.Show ();
 					}

@@ -82,12 +82,12 @@ public class GoogleAdBannerLarge {
 		}
 		
 		// The literal id is used only when StartAdsHandler returns exactly that id. Otherwise the
-		// id depends on the size chosen below.
+		// configured id is used, at the size chosen below.
 		if(StartAdsHandler.GetGoogleBannerId ().Equals ("ca-app-pub-3940256099942544/6300978111")) {
 			BANNER_UNIT_ID = "ca-app-pub-3940256099942544/6300978111";
 		}
 		else {
-			BANNER_UNIT_ID = "YOUR_MEDIUM_RECTANGLE_AD_UNIT_ID";
+			BANNER_UNIT_ID = StartAdsHandler.GetGoogleBannerId ();
 		}
 
 		// Only a carrier data connection gets MediumRectangle (300x250). Wi-Fi or no connection
@@ -102,7 +102,7 @@ public class GoogleAdBannerLarge {
 				BANNER_UNIT_ID = "ca-app-pub-3940256099942544/6300978111";
 			}else {
 
-				BANNER_UNIT_ID = "YOUR_SMART_BANNER_AD_UNIT_ID";
+				BANNER_UNIT_ID = StartAdsHandler.GetGoogleBannerId ();
 
 			}
 

@@ -237,7 +237,7 @@ public class RequestElnonorAdsFull : MonoBehaviour {
 			}else{
 				mLastPositionTop = 0;
 			}
-		}else{
+		}else if(_GoogleBannerTopAd != null && !StartAdsHandler.IsFilePaid()){
 			if(mLastPositionTop == 1 && aIsTop){
 				_GoogleBannerTopAd.ShowGoogleBannerAdd();
 				return;

@@ -40,7 +40,7 @@ public class Test : MonoBehaviour
         Debug.Log("CREATE");
         for(int i = aStartFrom; i <= aEnd; i++)
         {
-            File.Create(Application.dataPath + "/resources/MazeGame/Level_data/Hexa_Level_Data/Hexa_16/" + i + ".txt");
+            File.Create(Application.dataPath + "/resources/MazeGame/Level_data/Hexa_Level_Data/Hexa_16/" + i + ".txt").Dispose();
         }
     }
     
@@ -187,7 +187,8 @@ public class Test : MonoBehaviour
         string[] data2 = data.text.Trim().Split('#');
         for (int i = 0; i < data2.Length - 1; i++)
         {
-            Destroy(GameObject.Find(data2[i].Trim()));
+            // Hidden, not destroyed: Create has already put the wall in lines, so printing lists it.
+            GameObject.Find(data2[i].Trim()).SetActive(false);
         }
         // At least two digits: level 7 shows "07".
         GameObject.Find("LevelText").GetComponent<Text>().text = aNo.ToString("00");
@@ -282,6 +283,7 @@ public class Test : MonoBehaviour
             lines[aIndex++] = GameObject.Find("" + i + "5");
             lines[aIndex++] = GameObject.Find("" + i + "6");
         }
+        MakeMaze(aNo);
         Debug.Log("Ready!");
         // The recorded walls belonged to the destroyed grid.
         mUndoObj.Clear();

@@ -36,7 +36,8 @@ public class JobTests
 		lGame.Do("wait 1");
 		Assert.Contains("shown at Top (Banner)", lGame.Call(() => Game.Ads.ShowBannerAds(true)));
 		Assert.Contains("hidden", lGame.Call(() => Game.Ads.HideBannerAd()));
-		Assert.Contains("shown at Bottom (SmartBanner)", lGame.Call(() => Game.Ads.ShowLargeBannerAds(false)));
+		PlayerPrefs.SetString("GOOGLE_BANNER_ID", "ca-app-pub-1/2");
+		Assert.Contains("ca-app-pub-1/2 shown at Bottom (SmartBanner)", lGame.Call(() => Game.Ads.ShowLargeBannerAds(false)));
 		Assert.Contains("hidden", lGame.Call(() => Game.Ads.HideLargeBannerAd()));
 	}
 
@@ -202,6 +203,7 @@ public class JobTests
 	{
 		Game lGame = new Game();
 		lGame.Do("load Hexa_Editor_Scene", "tap NextButton", "wait 0.5", "hold 11 2", "hold 2563 1");
+		Assert.Equal("01", Game.Text("LevelText"));
 		Assert.Contains("\n11#2563#\n", lGame.Do("tap PrintButton"));
 		lGame.Do("tap UndoButton");
 		Assert.Contains("\n11#\n", lGame.Do("tap PrintButton"));

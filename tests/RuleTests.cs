@@ -15,6 +15,7 @@ public class RuleTests
 		lGame.Do("wait 1");
 		Assert.True(StartAdsHandler.mIsFileIsBlocked);
 		Assert.True(StartAdsHandler.IsFilePaid());
+		Assert.DoesNotContain("AdMob banner", lGame.Call(() => { Game.Ads.ShowBannerAds(true); Game.Ads.ShowBannerAds(true); }));
 		foreach (string lStatus in new[] { "4", null })
 		{
 			lGame = new Game();
@@ -99,6 +100,9 @@ public class RuleTests
 		Assert.Equal("01", Game.Text("LevelText"));
 		lGame.Do("key escape", "wait 0.3");
 		Assert.Equal("GAME PAUSE", Game.Text("TitleText"));
+		Vector3 lAt = GameObject.Find("Player").transform.position;
+		lGame.Do("hold Button_3 5");
+		Assert.Equal(lAt, GameObject.Find("Player").transform.position);
 		lGame.Do("tap ResumeButton");
 		Assert.False(Game.Active("GameOverPassCanvas"));
 		lGame.Do("tap PauseButton", "wait 0.3", "key escape");

@@ -12,14 +12,15 @@ namespace MazeGame{
 		}
 
 		/// <summary>
-		/// Subscribers are fired once and then all removed, so each animation end must subscribe
-		/// again.
+		/// Subscribers are removed and then fired once, so each animation end must subscribe
+		/// again; one that subscribes from its callback is kept for the next end.
 		/// </summary>
 		public void AnimationOverHandler(){
-			if(_AnimationOverEnevt!=null){
-				_AnimationOverEnevt();
-			}
+			AnimationOverDelegate lAnimationOver = _AnimationOverEnevt;
 			_AnimationOverEnevt = null;
+			if(lAnimationOver!=null){
+				lAnimationOver();
+			}
 		}
 
 		// Update is called once per frame

@@ -347,7 +347,7 @@ public class MazeGamePlayHandler : MonoBehaviour {
 			PlayOneShotSound (1);
 			Debug.Log (mStarCounter);
 		}
-		if(!mLevelCompleteAnimImage.activeSelf && !mLevelCompleteAnimImage.activeSelf)
+		if(!mLevelCompleteAnimImage.activeSelf && !mGameOverPassCanvas.activeSelf)
 		{
 			CheckButton ();
 		}
