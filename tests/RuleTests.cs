@@ -110,6 +110,17 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void FinishingLevelHundredStartsTheModeAgainAtLevelOne()
+	{
+		Game lGame = new Game();
+		lGame.Do("wait 1");
+		PlayerPrefs.SetString("EASY_CURRENT_LEVEL", "100");
+		lGame.CompleteEasyLevel();
+		lGame.Do("key escape", "wait 0.3", "tap EasyButton", "wait 1");
+		Assert.Equal("01", Game.Text("LevelText"));
+	}
+
+	[Fact]
 	public void SubmitRefusesAnEmptyName()
 	{
 		Game lGame = new Game();

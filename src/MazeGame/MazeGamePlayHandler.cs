@@ -87,6 +87,11 @@ public class MazeGamePlayHandler : MonoBehaviour {
 			mPlayer.GetComponent<RectTransform>().sizeDelta = new Vector2(30, 30);
 			mLevelNo = SelectionHandler.GetHardCurrentLevel ();
 		}
+		// The saved level is 101 once level 100 is finished; the mode starts again at level 1.
+		if (mLevelNo > 100) 
+		{
+			mLevelNo = 1;
+		}
 
 		StartCoroutine (InitializeLevel ());
 		SubmitScoreHandler.mGameCode = "Maze_Game";
