@@ -33,7 +33,7 @@ public class ExitAdsButtonHandler : MonoBehaviour {
 
         mCurrentGameObject = this;
 
-        ShowExitAds1();
+        ShowExitAds();
 	}
 
     void Update()
@@ -101,7 +101,7 @@ public class ExitAdsButtonHandler : MonoBehaviour {
 		
 	}
 
-    private void ShowExitAds1()
+    private void ShowExitAds()
     {
 		RequestElnonorAdsFull.mIsAdsShown = false;
 		// A new handler is added on each call and is never removed.

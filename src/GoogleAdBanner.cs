@@ -24,7 +24,7 @@ public class GoogleAdBanner {
 
 	public void RequesGoogleAdBanner()
 	{
-		RequestBanner1 ();
+		RequestBanner ();
 	}
 
 	public void ShowGoogleBannerAdd()
@@ -57,7 +57,7 @@ public class GoogleAdBanner {
 		}
 	}
 	
-	private void RequestBanner1 ()
+	private void RequestBanner ()
 	{	
 		
 		string BANNER_UNIT_ID = "ca-app-pub-3940256099942544/6300978111";

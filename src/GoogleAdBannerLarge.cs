@@ -29,7 +29,7 @@ public class GoogleAdBannerLarge {
 	
 	public void RequesGoogleAdBanner()
 	{
-		RequestBanner1 ();
+		RequestBanner ();
 	}
 	
 	public void ShowGoogleBannerAdd()
@@ -72,7 +72,7 @@ public class GoogleAdBannerLarge {
 		}
 	}
 	
-	private void RequestBanner1 ()
+	private void RequestBanner ()
 	{	
 		
 		string BANNER_UNIT_ID = "ca-app-pub-3940256099942544/6300978111";

@@ -315,7 +315,7 @@ public class StartAdsHandler : MonoBehaviour {
 		}
 
 
-		public static void SetGoogleShowPercentage1(int aPercentage) {
+		public static void SetGoogleShowPercentage(int aPercentage) {
 		mGoogleShowPercentage = aPercentage;
 			PlayerPrefs.SetInt("GOOGLE_PERCENTAGE",aPercentage);
 		}
@@ -331,9 +331,9 @@ public class StartAdsHandler : MonoBehaviour {
 			AndroidJavaClass packageManagerClass = new AndroidJavaClass ("android.content.pm.PackageManager");
 			int packageManagerFlags = packageManagerClass.GetStatic<int> ("GET_META_DATA");
 			AndroidJavaObject pm = ca.Call<AndroidJavaObject> ("getPackageManager");
-			int packageManagerFlags1 = packageManagerClass.GetStatic<int> ("GET_ACTIVITIES");
+			int activitiesFlag = packageManagerClass.GetStatic<int> ("GET_ACTIVITIES");
 			try {
-				AndroidJavaObject appInfo = pm.Call<AndroidJavaObject> ("getPackageInfo", aPackageName, packageManagerFlags1);
+				AndroidJavaObject appInfo = pm.Call<AndroidJavaObject> ("getPackageInfo", aPackageName, activitiesFlag);
 				return true;
 			} catch {
 				return false;

@@ -50,16 +50,16 @@ public class Test : MonoBehaviour
     /// </summary>
     private void MoveX()
     {
-        Vector2 vector2 = Vector2.zero;
+        Vector2 cellPosition = Vector2.zero;
         int no = 17;
         float moveX = 5;
         for(int j = 2; j <= 16; j++)
         {
             for(int i = 1; i <= 16; i++)
             {
-                vector2 = GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition;
-                vector2.x -= moveX;
-                GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition = vector2;
+                cellPosition = GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition;
+                cellPosition.x -= moveX;
+                GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition = cellPosition;
                 no++;
                 moveX += 5;
             }
@@ -73,17 +73,17 @@ public class Test : MonoBehaviour
     /// </summary>
     private void MoveY()
     {
-        Vector2 vector2 = Vector2.zero;
+        Vector2 cellPosition = Vector2.zero;
         int no = 17;
         float moveY = 5;
         for(int j = 2; j <= 16; j++)
         {
             for(int i = 1; i <= 16; i++)
             {
-                vector2 = GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition;
-                vector2.y += moveY;
+                cellPosition = GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition;
+                cellPosition.y += moveY;
                 Debug.Log(no);
-                GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition = vector2;
+                GameObject.Find("C_" + no).GetComponent<RectTransform>().anchoredPosition = cellPosition;
                 no++;
             }
             moveY += 5;
@@ -184,11 +184,11 @@ public class Test : MonoBehaviour
         TextAsset data = (TextAsset) Resources.Load("MazeGame/Level_data/Hexa_Level_Data/Hexa_16/" + aNo , typeof(TextAsset));
         // Level data ends with '#', so the last piece after Split is empty and the loop skips it:
         // "11#23#" gives "11", "23", "".
-        string[] data2 = data.text.Trim().Split('#');
-        for (int i = 0; i < data2.Length - 1; i++)
+        string[] wallNames = data.text.Trim().Split('#');
+        for (int i = 0; i < wallNames.Length - 1; i++)
         {
             // Hidden, not destroyed: Create has already put the wall in lines, so printing lists it.
-            GameObject.Find(data2[i].Trim()).SetActive(false);
+            GameObject.Find(wallNames[i].Trim()).SetActive(false);
         }
         // At least two digits: level 7 shows "07".
         GameObject.Find("LevelText").GetComponent<Text>().text = aNo.ToString("00");
