@@ -134,7 +134,6 @@ public class EntryExitDialogHandler : MonoBehaviour {
         // here, although loadTexture keeps it.
         if (aTexture.width > 30)
         {
-			GameObject lTempImg = GameObject.FindGameObjectWithTag ("elnonor_ads_image_tag");
 			GameObject elnonorAdsImage = GameObject.FindGameObjectWithTag ("elnonor_ads_image_tag");
 			Image img = elnonorAdsImage.GetComponent<Image> ();
 

@@ -128,7 +128,6 @@ public class RequestElnonorAdsFull : MonoBehaviour {
 			interstitialAd.Dispose();
 		}
 		interstitialAd = new AudienceNetwork.InterstitialAd(StartAdsHandler.GetFacebookId());
-		interstitialAd = interstitialAd;
 		interstitialAd.Register(gameObject);
 		
 		// Set delegates to get notified on changes or when the user interacts with the ad.

@@ -142,7 +142,7 @@ public class MazeGamePlayHandler : MonoBehaviour {
 		// from still seeing the old grid.
 		yield return new WaitForSeconds (0.00001f);
 
-		GameObject aGrid = (GameObject)Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Grid_" + mGridNo), GameObject.Find ("GameCanvas").transform);	
+		GameObject aGrid = Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Grid_" + mGridNo), GameObject.Find ("GameCanvas").transform);	
 		aGrid.name = "Grid_" + mGridNo;
 		if (mGridNo == 8) 
 		{
@@ -219,15 +219,15 @@ public class MazeGamePlayHandler : MonoBehaviour {
 
 		// Each star is parented under a cell named "C_" plus its number, so that cell must exist
 		// in the grid prefab.
-		GameObject aStar  = (GameObject)Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo1).transform);	
+		GameObject aStar  = Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo1).transform);	
 		aStar.name = "Star_" + aStarNo1;
 		SetStarSize (aStar);
 
-		aStar  = (GameObject)Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo2).transform);	
+		aStar  = Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo2).transform);	
 		aStar.name = "Star_" + aStarNo2;
 		SetStarSize (aStar);
 
-		aStar  = (GameObject)Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo3).transform);	
+		aStar  = Instantiate ((GameObject)Resources.Load ("MazeGame/prefebs/Star"), GameObject.Find("C_" + aStarNo3).transform);	
 		aStar.name = "Star_" + aStarNo3;
 		SetStarSize (aStar);
 
